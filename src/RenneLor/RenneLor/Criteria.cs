@@ -1,0 +1,8 @@
+namespace RenneLor
+{
+    public enum Criteria
+    {
+        Indian = 0,
+        Foreign = 1,
+    }
+}

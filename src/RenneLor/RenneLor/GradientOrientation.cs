@@ -1,0 +1,8 @@
+namespace RenneLor
+{
+    public enum GradientOrientation
+    {
+        Vertical = 0,
+        Horizontal = 1,
+    }
+}

@@ -1,0 +1,7 @@
+namespace RenneLor
+{
+    public interface IAdInterstitial
+    {
+        void ShowAd();
+    }
+}

@@ -1,0 +1,9 @@
+using SQLite;
+
+namespace RenneLor
+{
+    public interface IDataBase
+    {
+        SQLiteConnection DBConnect(string filename);
+    }
+}
