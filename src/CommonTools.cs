@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Plugin.DeviceInfo;
-using Plugin.CurrentActivity;
 using System.Net.Http;
 using System.Security;
 using System.Net.Sockets;

@@ -26,7 +26,7 @@ namespace RenneLor
             sl.Children.Add(wv);
             if (App.GoogleADEnabled)
             {
-                AdBanner wad = new AdBanner { Size = AdBanner.Sizes.Banner, VerticalOptions = LayoutOptions.End };
+                AdBanner wad = new AdBanner { Size = AdBanner.Sizes.Standardbanner, VerticalOptions = LayoutOptions.End };
                 sl.Children.Add(wad);
             }
             Content = sl;

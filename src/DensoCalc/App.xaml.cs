@@ -73,7 +73,7 @@ namespace RenneLor
 
             if (DATABASE.IsFirstRun())
             {
-                MainPage = new NavigationPage( new Settings(true));
+                MainPage = new NavigationPage( new RenvevelSettings(true));
             }
             else
             {

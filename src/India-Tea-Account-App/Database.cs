@@ -37,7 +37,7 @@ namespace RenneLor
                     {
                         return AppResources.ERRORSTATE;
                     }
-                    int i = conn.CreateTable<AppSettings>();
+                    var i = conn.CreateTable<AppSettings>();
 
                     List<AppSettings> list;
                     list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -93,7 +93,7 @@ namespace RenneLor
                 {
                     return new DateTime(2014, 12, 12, 0, 0, 0);
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -130,7 +130,7 @@ namespace RenneLor
                 {
                     return new DateTime(2020, 1, 1, 0, 0, 0);
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -167,7 +167,7 @@ namespace RenneLor
                 {
                     return false;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -204,7 +204,7 @@ namespace RenneLor
                 {
                     return 0;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -241,7 +241,7 @@ namespace RenneLor
                 {
                     return "";
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -278,7 +278,7 @@ namespace RenneLor
                 {
                     return false;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -315,7 +315,7 @@ namespace RenneLor
                 {
                     return false;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -352,7 +352,7 @@ namespace RenneLor
                 {
                     return false;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -389,7 +389,7 @@ namespace RenneLor
                 {
                     return "";
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -428,7 +428,7 @@ namespace RenneLor
                 {
                     return "";
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -467,7 +467,7 @@ namespace RenneLor
                 {
                     return "";
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -506,7 +506,7 @@ namespace RenneLor
                 {
                     return "";
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -545,7 +545,7 @@ namespace RenneLor
                 {
                     return "";
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -585,7 +585,7 @@ namespace RenneLor
                 {
                     return AppResources.ERRORSTATE;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -622,7 +622,7 @@ namespace RenneLor
                 {
                     return AppResources.ERRORSTATE;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -660,7 +660,7 @@ namespace RenneLor
                 {
                     return AppResources.ERRORSTATE;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -700,7 +700,7 @@ namespace RenneLor
                 {
                     return AppResources.ERRORSTATE;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -736,7 +736,7 @@ namespace RenneLor
                 {
                     return AppResources.ERRORSTATE;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -771,7 +771,7 @@ namespace RenneLor
                 {
                     return AppResources.ERRORSTATE;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -807,7 +807,7 @@ namespace RenneLor
                 {
                     return AppResources.ERRORSTATE;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -845,7 +845,7 @@ namespace RenneLor
                 {
                     return AppResources.ERRORSTATE;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -882,7 +882,7 @@ namespace RenneLor
                 {
                     return new DateTime(2014, 12, 12, 0, 0, 0);
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -920,7 +920,7 @@ namespace RenneLor
                 {
                     return 0;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -955,7 +955,7 @@ namespace RenneLor
                 {
                     return 0;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -994,7 +994,7 @@ namespace RenneLor
                 {
                     return true;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -1029,7 +1029,7 @@ namespace RenneLor
                 {
                     return null;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -1084,7 +1084,7 @@ namespace RenneLor
                     return AppResources.STORING_COUNTRY_FAILED;
                 }
 
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list2 = conn.Query<AppSettings>(AppResources.UPDCOUNTRYNAME_1 + CName.Replace("'", "''") + AppResources.UPDCOUNTRYNAME_2);
                
@@ -1113,7 +1113,7 @@ namespace RenneLor
                 {
                     return null;
                 }
-                int i = conn.CreateTable<Denomination>();
+                var i = conn.CreateTable<Denomination>();
 
                 List<Denomination> list;
                 list = conn.Query<Denomination>(AppResources.GETDENOMINATIONLIST);
@@ -1172,7 +1172,7 @@ namespace RenneLor
                 {
                     return AppResources.STORING_COUNTRY_FAILED;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
                 if (nots != null && coins != null)
                 {
                     List<AppSettings> list2 = conn.Query<AppSettings>(AppResources.SAVEDENUPDSTATEMENT_1 + nots
@@ -1274,7 +1274,7 @@ namespace RenneLor
                 {
                     return AppResources.STORING_COUNTRY_FAILED;
                 }
-                int i = conn.CreateTable<Denomination>();
+                var i = conn.CreateTable<Denomination>();
                 int j = conn.Insert(new Denomination()
                 {
                     ID = GetUniqueID(),
@@ -1284,7 +1284,7 @@ namespace RenneLor
                     Title = title,
                     Amount=Amt
                 });
-                if (j != 0)
+                if (j != 1)
                 {
                     return AppResources.STORING_RECORD_FAILD;
                 }
@@ -1315,7 +1315,7 @@ namespace RenneLor
                     n = null; c = null;
                     return AppResources.ERRORSTATE;
                 }
-                int i = conn.CreateTable<AppSettings>();
+                var i = conn.CreateTable<AppSettings>();
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
                 if (list.Count() == 0)
@@ -1386,7 +1386,7 @@ namespace RenneLor
                 {
                     return 0;
                 }
-                int i = conn.CreateTable<Denomination>();
+                var i = conn.CreateTable<Denomination>();
 
                 List<Denomination> list;
                 list = conn.Query<Denomination>(AppResources.GETDENONUMRECORDCOUNT);

@@ -367,7 +367,7 @@ namespace RenneLor
 			}
 			else
 			{
-				Task t = Navigation.PushAsync(new Settings(true));
+				Task t = Navigation.PushAsync(new RenvevelSettings(true));
 			}
 
 			if (coinsarr != null)
@@ -473,7 +473,7 @@ namespace RenneLor
 						else
 						{
 							var op = DATABASE.DeleteRecord(App.opennedID);
-							if (op == 0)
+							if (op == 1)
 							{
 								this.clear();
 							}
@@ -691,7 +691,7 @@ namespace RenneLor
 			else
 			{
 				TotalAmtInFigureINTERNATION.Text = "In Figure : " + Environment.NewLine;
-				var ch = new MultiCurrency(Criteria.ONE_LAKHS);
+				var ch = new MultiCurrency(Criteria.Foreign);
 				TotalAmtInFigureINTERNATION.Text = TotalAmtInFigureINTERNATION.Text + ch.ConvertToWord(op.ToString(), Color.Brown) + @"-Only";
 				TotalAmtInFigureIND.IsVisible = false;
 				TotalAmtInFigureINTERNATION.IsVisible = true;
@@ -970,7 +970,7 @@ namespace RenneLor
 
 		void hb()
 		{
-			Task t = Navigation.PushAsync(new Settings(false));
+			Task t = Navigation.PushAsync(new RenvevelSettings(false));
 		}
 		void hc()
 		{

@@ -3,6 +3,8 @@ using System.Threading.Tasks;
 using Android.Content;
 using App.SharedState;
 
+[assembly: Xamarin.Forms.Dependency(typeof(RenneLor.Droid.Share))]
+
 namespace RenneLor.Droid
 {
     public class Share : IShare

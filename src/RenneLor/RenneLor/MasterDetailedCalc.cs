@@ -37,7 +37,7 @@ namespace RenneLor
 				var savedLabel = new Label { Text = "Saved List", FontSize = 22, FontAttributes = FontAttributes.Bold, HorizontalTextAlignment = TextAlignment.Center };
 				var banner = new AdBanner
 				{
-					Size = AdBanner.Sizes.Banner,
+					Size = AdBanner.Sizes.Standardbanner,
 					VerticalOptions = LayoutOptions.End
 				};
 

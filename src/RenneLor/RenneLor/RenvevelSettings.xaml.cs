@@ -55,6 +55,12 @@ namespace RenneLor
             root.Children.Add(coinbox);
             root.Children.Add(AddCoinBtn);
 
+            var country = new Picker { Title = "Country", ItemsSource = new CountryDetails().getCountryList() };
+            var tally = new Switch { IsToggled = DATABASE.IsCashTallyEnabled() };
+            root.Children.Add(country);
+            root.Children.Add(new Label { Text = "Cash Tally" });
+            root.Children.Add(tally);
+
             Button AddRenvevelFinish = new Button
             {
                 Text = "Done",
@@ -82,6 +88,8 @@ namespace RenneLor
                         coins[i] = ToInt32(((Entry)((StackLayout)coinbox.Children[i]).Children[1]).Text);
                 }
                 int response = DATABASE.SaveRenvevel(notes, coins);
+                DATABASE.SaveCountryname((string)country.SelectedItem);
+                DATABASE.UpdateCashTally(tally.IsToggled);
                 if (IsFirstRun == true)
                 {
                     Task task = Navigation.PushAsync(new MasterDetailedCalc(), true);
@@ -91,6 +99,7 @@ namespace RenneLor
             root.Children.Add(AddRenvevelFinish);
 
             var savedRenvevel = DATABASE.GetRenvevel(out int[] savedNotes, out int[] savedCoins);
+            country.SelectedItem = DATABASE.GetCountryName();
             if (savedNotes != null)
             {
                 foreach (int item in savedNotes)

@@ -57,7 +57,7 @@ namespace RenneLor
             {
                 var adBanner = new AdBanner
                 {
-                    Size = AdBanner.Sizes.Banner,
+                    Size = AdBanner.Sizes.Standardbanner,
                 };
                 mainLayout.Children.Add(adBanner);
             }

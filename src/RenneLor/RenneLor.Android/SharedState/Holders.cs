@@ -32,6 +32,6 @@ namespace App.SharedState
 
     internal sealed class TextHolder
     {
-        internal static string Text;
+        internal static string Text = "en-US";
     }
 }
