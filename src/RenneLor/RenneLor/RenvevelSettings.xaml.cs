@@ -172,7 +172,7 @@ namespace RenneLor
                     StackLayout Denoboxes = (StackLayout)newrow.Parent;
                     if (ToInt32(sr.Text) - 1 > 0)
                     {
-                        var temp = ((Entry)((StackLayout)Denoboxes.Children[ToInt32(sr.Text) - 2]).Children[1]).Text;
+                        var temp = ((Entry)((StackLayout)Denoboxes.Children[ToInt32(sr.Text) - 1]).Children[1]).Text;
                         ((Entry)((StackLayout)Denoboxes.Children[ToInt32(sr.Text) - 1]).Children[1]).Text = ((Entry)((StackLayout)Denoboxes.Children[ToInt32(sr.Text) - 2]).Children[1]).Text;
                         ((Entry)((StackLayout)Denoboxes.Children[ToInt32(sr.Text) - 2]).Children[1]).Text = temp;
                     }
