@@ -64,6 +64,15 @@ namespace Xamarin.Forms
         public Element Parent { get; internal set; }
 
         public IEnumerable<Element> LogicalChildren => ChildObjects().OfType<Element>();
+
+        internal T Adopt<T>(T child) where T : Element
+        {
+            if (child != null)
+                child.Parent = this;
+            return child;
+        }
+
+        internal static IEnumerable<BindableObject> Only(BindableObject child) => child == null ? Enumerable.Empty<BindableObject>() : new[] { child };
     }
 
     /// <summary>A list of child elements whose Parent is their owner.</summary>

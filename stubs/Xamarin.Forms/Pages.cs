@@ -103,18 +103,9 @@ namespace Xamarin.Forms
     {
         View content;
 
-        public View Content
-        {
-            get => content;
-            set
-            {
-                content = value;
-                if (value != null)
-                    value.Parent = this;
-            }
-        }
+        public View Content { get => content; set => content = Adopt(value); }
 
-        internal override IEnumerable<BindableObject> ChildObjects() => content == null ? Enumerable.Empty<BindableObject>() : new[] { content };
+        internal override IEnumerable<BindableObject> ChildObjects() => Only(content);
     }
 
     public class NavigationPage : Page, INavigation
@@ -173,15 +164,7 @@ namespace Xamarin.Forms
 
         public MasterBehavior MasterBehavior { get; set; }
 
-        public Page Master
-        {
-            get => master;
-            set
-            {
-                master = value;
-                value.Parent = this;
-            }
-        }
+        public Page Master { get => master; set => master = Adopt(value); }
 
         public Page Detail
         {
@@ -189,8 +172,7 @@ namespace Xamarin.Forms
             set
             {
                 var old = detail;
-                detail = value;
-                value.Parent = this;
+                detail = Adopt(value);
                 Show(old, value);
             }
         }
@@ -244,15 +226,7 @@ namespace Xamarin.Forms
 
         public static Application Current { get; private set; }
 
-        public Page MainPage
-        {
-            get => mainPage;
-            set
-            {
-                mainPage = value;
-                value.Parent = this;
-            }
-        }
+        public Page MainPage { get => mainPage; set => mainPage = Adopt(value); }
 
         protected virtual void OnStart()
         {

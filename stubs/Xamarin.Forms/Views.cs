@@ -59,18 +59,9 @@ namespace Xamarin.Forms
     {
         View content;
 
-        public View Content
-        {
-            get => content;
-            set
-            {
-                content = value;
-                if (value != null)
-                    value.Parent = this;
-            }
-        }
+        public View Content { get => content; set => content = Adopt(value); }
 
-        internal override IEnumerable<BindableObject> ChildObjects() => content == null ? Enumerable.Empty<BindableObject>() : new[] { content };
+        internal override IEnumerable<BindableObject> ChildObjects() => Only(content);
     }
 
     public class ScrollView : ContentView
@@ -219,17 +210,9 @@ namespace Xamarin.Forms
     {
         View view;
 
-        public View View
-        {
-            get => view;
-            set
-            {
-                view = value;
-                value.Parent = this;
-            }
-        }
+        public View View { get => view; set => view = Adopt(value); }
 
-        internal override IEnumerable<BindableObject> ChildObjects() => view == null ? Enumerable.Empty<BindableObject>() : new[] { view };
+        internal override IEnumerable<BindableObject> ChildObjects() => Only(view);
     }
 
     public class ListView : View
