@@ -53,6 +53,7 @@ namespace RenneLor
 
 			stackLayout.Children.Add(image);
 			stackLayout.Children.Add(label);
+			stackLayout.Children.Add(feedback);
 
 			if (App.AmazonADEnabled)
 			{

@@ -40,6 +40,7 @@ namespace RenneLor
             desc.Children.Add(alert);
             desc.Children.Add(new Label { HeightRequest = 20 });
             desc.Children.Add(NotFirstRun);
+            desc.Children.Add(btnFirstRun);
             if(DATABASE.IsAmazonAdsEnabled())
             {
                 MelsaTecAds melsaTecAds = new MelsaTecAds();
