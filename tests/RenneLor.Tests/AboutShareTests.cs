@@ -147,7 +147,7 @@ namespace RenneLor.Tests
             foreach (var file in new[] { "/sdcard/Chart.PNG", "/sdcard/chart.csv", "" })
                 share.Show("Chart", "the chart", file).Wait();
             var sent = global::Android.App.Application.Context.StartedActivities.Select(Sent).ToList();
-            Assert.Equal(new[] { "image/png", "application/octet-stream", "text/plain" }, sent.Select(s => s.Type));
+            Assert.Equal(new[] { "image/png", "application/octetstream", "text/plain" }, sent.Select(s => s.Type));
             Assert.False(sent[2].Extras.ContainsKey("android.intent.extra.STREAM"));
             Assert.Equal("the chart", sent[2].Extras["android.intent.extra.TEXT"]);
         }

@@ -12,7 +12,7 @@ namespace App.SharedState
                 case 22264: return "png";
                 case 22271: return "application/pdf";
                 case 22302: return "image/png";
-                case 22321: return "application/octet-stream";
+                case 22321: return "application/octetstream";
                 case 22368: return "android.intent.action.SEND";
                 case 22421: return "android.intent.extra.STREAM";
                 case 22476: return "file://";
