@@ -595,7 +595,7 @@ namespace RenneLor
 
 					if (countercounter == 0)
 					{
-						systemBalLayout.Children[countercounter].IsVisible = false;
+						systemBalLayout.Children[countercounter].IsVisible = true;
 					}
 					else
 					{
