@@ -630,7 +630,7 @@ namespace RenneLor
                 {
                     list[0].AmaZonAds = displayAmazon;
                     list[0].GoogleAds = displayGoogle;
-                    list[0].GoogleAdsFrom = DisplayGoogleFrom;
+                    list[0].GoogleAdsFrom = DisplayGoogleFrom.ToUniversalTime();
                     int k = conn.Update(list[0], typeof(AppSettings));
                 }
 
