@@ -40,7 +40,6 @@ namespace Xamarin.Forms
 
     public readonly record struct LayoutOptions(LayoutAlignment Alignment, bool Expands)
     {
-        public static readonly LayoutOptions Start = new LayoutOptions(LayoutAlignment.Start, false);
         public static readonly LayoutOptions Center = new LayoutOptions(LayoutAlignment.Center, false);
         public static readonly LayoutOptions End = new LayoutOptions(LayoutAlignment.End, false);
         public static readonly LayoutOptions Fill = new LayoutOptions(LayoutAlignment.Fill, false);
