@@ -40,14 +40,11 @@ namespace Xamarin.Forms
     public static class DependencyService
     {
         static readonly Dictionary<Type, object> globalInstances = new Dictionary<Type, object>();
+        static readonly Dictionary<Type, Type> implementors = new Dictionary<Type, Type>();
 
         public static T Get<T>(DependencyFetchTarget fetchTarget = DependencyFetchTarget.GlobalInstance) where T : class
         {
-            var implementor = AppDomain.CurrentDomain.GetAssemblies()
-                .Where(a => !a.IsDynamic && a.GetReferencedAssemblies().Any(r => r.Name == typeof(DependencyService).Assembly.GetName().Name))
-                .SelectMany(a => a.GetCustomAttributes<DependencyAttribute>())
-                .Select(d => d.Implementor)
-                .FirstOrDefault(t => typeof(T).IsAssignableFrom(t));
+            var implementor = Implementor(typeof(T));
             if (implementor == null)
                 return null;
             if (fetchTarget == DependencyFetchTarget.NewInstance)
@@ -57,6 +54,25 @@ namespace Xamarin.Forms
                 if (!globalInstances.TryGetValue(implementor, out var instance))
                     globalInstances[implementor] = instance = Activator.CreateInstance(implementor);
                 return (T)instance;
+            }
+        }
+
+        // Looked up once it is found, not on every call: the app's database calls all come through here.
+        static Type Implementor(Type service)
+        {
+            lock (implementors)
+            {
+                if (!implementors.TryGetValue(service, out var implementor))
+                {
+                    implementor = AppDomain.CurrentDomain.GetAssemblies()
+                        .Where(a => !a.IsDynamic && a.GetReferencedAssemblies().Any(r => r.Name == typeof(DependencyService).Assembly.GetName().Name))
+                        .SelectMany(a => a.GetCustomAttributes<DependencyAttribute>())
+                        .Select(d => d.Implementor)
+                        .FirstOrDefault(service.IsAssignableFrom);
+                    if (implementor != null)
+                        implementors[service] = implementor;
+                }
+                return implementor;
             }
         }
     }
