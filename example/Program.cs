@@ -49,7 +49,7 @@ namespace RenneLor.Example
             };
             var text = line == null ? "" : indent + line.Replace("\n", "\n" + indent) + Environment.NewLine;
             if (element is Grid grid)
-                return text + string.Concat(grid.Children.GroupBy(Grid.GetRow).Select(row =>
+                return text + string.Concat(grid.Children.OrderBy(Grid.GetRow).ThenBy(Grid.GetColumn).GroupBy(Grid.GetRow).Select(row =>
                     indent + string.Join(" ", row.Select(child => Describe(child, "").Trim())) + Environment.NewLine));
             var children = element.LogicalChildren.Select(child => Describe(child, indent)).Where(t => t != "").ToList();
             if (element is StackLayout stack && stack.Orientation == StackOrientation.Horizontal && children.All(t => t.Trim().IndexOf('\n') < 0))

@@ -95,10 +95,10 @@ namespace RenneLor
             }
             else if (Device.RuntimePlatform == Messages.windows || Device.RuntimePlatform == Messages.uwp)
             {
-                return "";
+                return Messages.strProductionWindows; //Production WIndows 
             }
             else
-                return Messages.strProductionWindows; //Production WIndows 
+                return "";
         }
 
         protected override void OnStart()

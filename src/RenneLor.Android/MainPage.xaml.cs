@@ -367,6 +367,7 @@ namespace RenneLor
 			}
 			else
 			{
+				notes = null;
 				Task t = Navigation.PushAsync(new RenvevelSettings(true));
 			}
 
@@ -418,6 +419,10 @@ namespace RenneLor
 				leftrightalign.Children.Add(grid);
 				stacklayout.Children.Add(leftrightalign);
 
+			}
+			else
+			{
+				coins = null;
 			}
 
 
@@ -641,7 +646,7 @@ namespace RenneLor
 
 			long op = 0;
 			int i = 0;
-			while (i < notes.Count())
+			while (notes != null && i < notes.Count())
 			{
 				if (int.TryParse(notes[i].Count.Text, out int q))
 				{
@@ -892,7 +897,7 @@ namespace RenneLor
 				var count = 0;
 
 				s = Properties.Resources.DenominationsChart + Environment.NewLine;
-				while (count < notes.Count())
+				while (notes != null && count < notes.Count())
 				{
 					s = s + notes[count].CurrencyRenvevel.ToString() +
 					" x " + notes[count].Count.Text +

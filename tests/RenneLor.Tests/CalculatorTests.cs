@@ -45,6 +45,17 @@ namespace RenneLor.Tests
             Assert.IsType<MainPage>(Phone.Shown(app));
             Assert.Contains("100 x [0] = 0\n200 x [0] = 0\nDenominations - Coins\n5 x [0] = 0\n", Phone.Screen(app));
             Assert.Null(DATABASE.GetCalcRecordList());
+
+            // a cleared value is saved as 0; with the coin row removed, its old count is no longer totalled
+            var page = Phone.Shown(app);
+            Phone.Counts(page)[2].Text = "3";
+            Phone.Toolbar(page, "Settings");
+            settings = Phone.Shown(app);
+            Phone.Rows(settings, "Add Note Denominations")[1].Text = "";
+            RowButton(Phone.Rows(settings, "Add Coin Denominations")[0], 4).SendClicked();
+            Phone.Tap(settings, "Done");
+            Phone.Counts(page)[0].Text = "1";
+            Assert.Contains("100 x [1] = 100\n0 x [0] = 0\nTotal Amount : 100\n", Phone.Screen(app));
         }
 
         [Fact]
@@ -122,6 +133,13 @@ namespace RenneLor.Tests
             var shared = CrossShare.Current.Shared.Single();
             Assert.Equal("Denominations Chart", shared.Title);
             Assert.Equal("Denominations Chart\n100 x 3 = 300\n500 x  = 0\nCoins\n5 x  = 0\n\nTotal Amount : 300\n\nIn Figure : \nThree Hundred-Only", shared.Text);
+
+            // no notes: the calculator, left under the first-run page, still counts and shares the coins
+            app = Phone.Calculator(new int[0], new[] { 5 });
+            page = Phone.All(app.MainPage).OfType<MainPage>().Single();
+            Phone.Counts(page)[0].Text = "2";
+            Phone.Toolbar(page, "Save");
+            Assert.Equal("Denominations Chart\nCoins\n5 x 2 = 10\n\nTotal Amount : 10\n\nIn Figure : \nTen-Only", CrossShare.Current.Shared.Last().Text);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Xamarin.Forms;
 using Xunit;
@@ -32,6 +33,14 @@ namespace RenneLor.Tests
             Assert.Equal("One Million Two Hundred Thirty Four Thousand Five Hundred Sixty Seven", international.ConvertToWord("1234567", Color.Brown));
             Assert.Equal("One Hundred Thousand", international.ConvertToWord("100000", Color.Brown));
             Assert.Equal("Twelve Billion Three Hundred Forty Million Five Hundred Thousand", international.ConvertToWord("12340500000", Color.Brown));
+        }
+
+        [Fact]
+        public void CountriesGiveTheirOwnLanguageAndRegion()
+        {
+            var countries = new CountryDetails();
+            foreach (var (country, culture) in new[] { ("Francia", "French (France)"), ("Latvia", "Latvian (Latvia)"), ("Mongolia", "Mongolian (Mongolia)"), ("Malasia", "Malay (Malaysia)"), ("Serbia", "Serbian (Serbia)") })
+                Assert.Equal(culture, new CultureInfo(countries.getCountryCulture(country)).EnglishName);
         }
 
         [Fact]

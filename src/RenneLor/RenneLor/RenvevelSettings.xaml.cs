@@ -79,13 +79,13 @@ namespace RenneLor
                 {
                     notes = new int[notebox.Children.Count];
                     for (int i = 0; i < notebox.Children.Count; i++)
-                        notes[i] = ToInt32(((Entry)((StackLayout)notebox.Children[i]).Children[1]).Text);
+                        int.TryParse(((Entry)((StackLayout)notebox.Children[i]).Children[1]).Text, out notes[i]);
                 }
                 if (coinbox.Children.Count > 0)
                 {
                     coins = new int[coinbox.Children.Count];
                     for (int i = 0; i < coinbox.Children.Count; i++)
-                        coins[i] = ToInt32(((Entry)((StackLayout)coinbox.Children[i]).Children[1]).Text);
+                        int.TryParse(((Entry)((StackLayout)coinbox.Children[i]).Children[1]).Text, out coins[i]);
                 }
                 int response = DATABASE.SaveRenvevel(notes, coins);
                 DATABASE.SaveCountryname((string)country.SelectedItem);

@@ -24,7 +24,7 @@ namespace RenneLor
             CountryCulture.Add("Azerbaiyán", "az-AZ");
             CountryCulture.Add("Bielorrusia", "be-BY");
             CountryCulture.Add("Bulgaria", "bg-BG");
-            CountryCulture.Add("Serbia", "rs");
+            CountryCulture.Add("Serbia", "sr-RS");
             CountryCulture.Add("República Checa", "cs-CZ");
             CountryCulture.Add("Dinamarca", "da-DK");
             CountryCulture.Add("Alemania", "de-DE");
@@ -34,7 +34,7 @@ namespace RenneLor
             CountryCulture.Add("España", "es-ES");
             CountryCulture.Add("Reino Unido", "en-GB");
             CountryCulture.Add("Eslovenia", "sl-SI");
-            CountryCulture.Add("Francia", "fa-FR");
+            CountryCulture.Add("Francia", "fr-FR");
             CountryCulture.Add("Israel", "iw-IL");
             CountryCulture.Add("Georgia", "ka-GE");
             CountryCulture.Add("Finlandia", "fi-FI");
@@ -49,12 +49,12 @@ namespace RenneLor
             CountryCulture.Add("Kazajistán", "kk-KZ");
             CountryCulture.Add("Corea del Sur", "ko-KR");
             CountryCulture.Add("Lituania", "lt-LT");
-            CountryCulture.Add("Latvia", "lv-RV");
+            CountryCulture.Add("Latvia", "lv-LV");
             CountryCulture.Add("Maldivas", "dv-MV");
             CountryCulture.Add("Rumanía", "ro-RO");
-            CountryCulture.Add("Mongolia", "mn-MZ");
+            CountryCulture.Add("Mongolia", "mn-MN");
             CountryCulture.Add("Macedonia", "mk-MK");
-            CountryCulture.Add("Malasia", "ms-BN");
+            CountryCulture.Add("Malasia", "ms-MY");
             CountryCulture.Add("Malta", "mt-MT");
             CountryCulture.Add("Noruega", "nb-NO");
             CountryCulture.Add("Países Bajos", "nl-NL");
