@@ -219,7 +219,7 @@ namespace RenneLor
                 }
                 catch (Exception ex)
                 {
-
+                    Device.BeginInvokeOnMainThread(() => AdFrame.IsVisible = false);
                 }
             });
         }
