@@ -99,11 +99,11 @@ namespace RenneLor
 				Command = new Command(() =>
 				{
 					var shareMessage = new ShareMessage();
-					shareMessage.Title = Garvetia.ApplicationName;
-					shareMessage.Text = Garvetia.Text + Environment.NewLine;
-					shareMessage.Text = shareMessage.Text + Garvetia.Text1 + Environment.NewLine;
-					shareMessage.Text = shareMessage.Text + Garvetia.ApplicationName + Environment.NewLine;
-					shareMessage.Url = Garvetia.PublicPlayStoreLink;
+					shareMessage.Title = Properties.Resources.ApplicationName;
+					shareMessage.Text = Properties.Resources.Text + Environment.NewLine;
+					shareMessage.Text = shareMessage.Text + Properties.Resources.Text1 + Environment.NewLine;
+					shareMessage.Text = shareMessage.Text + Properties.Resources.ApplicationName + Environment.NewLine;
+					shareMessage.Url = Properties.Resources.PublicPlayStoreLink;
 					var result = CrossShare.Current.Share(shareMessage);
 
 				})
@@ -116,7 +116,7 @@ namespace RenneLor
 				Order = ToolbarItemOrder.Primary,
 				Command = new Command(() =>
 				{
-					Device.OpenUri(new Uri(Garvetia.PublicPlayStoreLink));
+					Device.OpenUri(new Uri(Properties.Resources.PublicPlayStoreLink));
 				})
 			});
 
@@ -910,7 +910,7 @@ namespace RenneLor
 				if (coins != null)
 				{
 					if (coins.Count() > 0)
-						s = s + Garvetia.Coins + Environment.NewLine;
+						s = s + Properties.Resources.Coins + Environment.NewLine;
 					while (count < coins.Count())
 					{
 						s = s + coins[count].CurrencyRenvevel.ToString() + " x " + coins[count].Count.Text + " = " + coins[count].Amt.Text + Environment.NewLine;
@@ -940,7 +940,7 @@ namespace RenneLor
 			}
 
 			var shareitem = new ShareMessage();
-			shareitem.Title = Garvetia.DenominationsChartt;
+			shareitem.Title = Properties.Resources.DenominationsChart;
 			shareitem.Text = s;
 			var result = CrossShare.Current.Share(shareitem);
 
@@ -959,7 +959,7 @@ namespace RenneLor
 			}
 			else
 			{
-				Task t = DisplayAlert(Garvetia.Alert, Garvetia.InternetConnectivityNotAvailable, Garvetia.Ok);
+				Task t = DisplayAlert(Properties.Resources.Alert, Properties.Resources.InternetConnectivityNotAvailable, Properties.Resources.OK);
 			}
 		}
 
