@@ -7,7 +7,7 @@ namespace RenneLor
 {
     public partial class App : Application
     {
-        public static string CurrentRenvevel = "";       
+        public static string CurrentDenomination = "";       
        
         public static bool IsOpened = false;
         public static bool IsTallyEnabled = false;
@@ -73,7 +73,7 @@ namespace RenneLor
 
             if (DATABASE.IsFirstRun())
             {
-                MainPage = new NavigationPage( new RenvevelSettings(true));
+                MainPage = new NavigationPage( new DenominationSettings(true));
             }
             else
             {

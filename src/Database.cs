@@ -1137,7 +1137,7 @@ namespace RenneLor
             return null;
         }
 
-        public static int SaveRenvevel(int[] n,int[] c)
+        public static int SaveDenominations(int[] n,int[] c)
         {
             SQLiteConnection conn = null;
             string nots = null; string coins = null;
@@ -1304,7 +1304,7 @@ namespace RenneLor
             return AppResources.OK;
         }
 
-        public static int GetRenvevel(out int[] n,out int[] c)
+        public static int GetDenominations(out int[] n,out int[] c)
         {
             SQLiteConnection conn = null;
             try
@@ -1376,7 +1376,7 @@ namespace RenneLor
             return AppResources.EXCEPTION;
         }
 
-        public static int GetRenvevelRecordCount()
+        public static int GetDenominationRecordCount()
         {
             SQLiteConnection conn = null;
             try

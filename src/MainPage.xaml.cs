@@ -14,8 +14,8 @@ namespace RenneLor
 	{
 		IAdInterstitial adInterstitial;
 		CultureInfo appCulture;
-		RenvevelEntry[] notes;
-		RenvevelEntry[] coins;
+		DenominationEntry[] notes;
+		DenominationEntry[] coins;
 		string opendeno = "";
 		Grid grid;
 		Int64 FinalAmount;
@@ -33,9 +33,9 @@ namespace RenneLor
 			opendeno = "";
 			InitializeComponent();
 			this.opendeno = ID;
-			if (App.CurrentRenvevel == "")
+			if (App.CurrentDenomination == "")
 			{
-				App.CurrentRenvevel = DATABASE.GetTempString();
+				App.CurrentDenomination = DATABASE.GetTempString();
 			}
 			this.BackgroundColor = Color.AliceBlue;
 			this.Title = Properties.Resources.ApplicationName;
@@ -249,7 +249,7 @@ namespace RenneLor
 
 			int[] notesarr;
 			int[] coinsarr;
-			var op = DATABASE.GetRenvevel(out notesarr, out coinsarr);
+			var op = DATABASE.GetDenominations(out notesarr, out coinsarr);
 
 			var stacklayout = new StackLayout { VerticalOptions = LayoutOptions.StartAndExpand };
 			systemBalLayout = new StackLayout() { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.EndAndExpand };
@@ -311,7 +311,7 @@ namespace RenneLor
 			if (notesarr != null)
 			{
 
-				notes = new RenvevelEntry[notesarr.Count()];
+				notes = new DenominationEntry[notesarr.Count()];
 
 
 				stacklayout.Children.Add(new Label
@@ -329,7 +329,7 @@ namespace RenneLor
 					ColumnSpacing = 10,
 					RowSpacing = 10
 				};
-				grid.ColumnDefinitions.Add(new Xamarin.Forms.ColumnDefinition { Width = new GridLength(65, GridUnitType.Auto) }); //renvevel
+				grid.ColumnDefinitions.Add(new Xamarin.Forms.ColumnDefinition { Width = new GridLength(65, GridUnitType.Auto) }); //denomination
 				grid.ColumnDefinitions.Add(new Xamarin.Forms.ColumnDefinition { Width = new GridLength(10) });
 				grid.ColumnDefinitions.Add(new Xamarin.Forms.ColumnDefinition { Width = new GridLength(70, GridUnitType.Auto) }); //count
 				grid.ColumnDefinitions.Add(new Xamarin.Forms.ColumnDefinition { Width = new GridLength(10) });
@@ -338,11 +338,11 @@ namespace RenneLor
 				while (i < notesarr.Count())
 				{
 					grid.RowDefinitions.Add(new Xamarin.Forms.RowDefinition { Height = new GridLength(35, GridUnitType.Auto) });
-					notes[i] = new RenvevelEntry();
-					notes[i].CurrencyRenvevel = notesarr[i];
+					notes[i] = new DenominationEntry();
+					notes[i].CurrencyDenomination = notesarr[i];
 					grid.Children.Add(new Label
 					{
-						Text = notes[i].CurrencyRenvevel.ToString(),
+						Text = notes[i].CurrencyDenomination.ToString(),
 						FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label)),
 						HorizontalOptions = LayoutOptions.EndAndExpand,
 						FontAttributes = FontAttributes.Bold
@@ -368,13 +368,13 @@ namespace RenneLor
 			else
 			{
 				notes = null;
-				Task t = Navigation.PushAsync(new RenvevelSettings(true));
+				Task t = Navigation.PushAsync(new DenominationSettings(true));
 			}
 
 			if (coinsarr != null)
 			{
 
-				coins = new RenvevelEntry[coinsarr.Count()];
+				coins = new DenominationEntry[coinsarr.Count()];
 
 				stacklayout.Children.Add(new Label
 				{
@@ -390,7 +390,7 @@ namespace RenneLor
 					ColumnSpacing = 10,
 					RowSpacing = 10
 				};
-				grid.ColumnDefinitions.Add(new Xamarin.Forms.ColumnDefinition { Width = new GridLength(65, GridUnitType.Auto) }); //renvevel
+				grid.ColumnDefinitions.Add(new Xamarin.Forms.ColumnDefinition { Width = new GridLength(65, GridUnitType.Auto) }); //denomination
 				grid.ColumnDefinitions.Add(new Xamarin.Forms.ColumnDefinition { Width = new GridLength(10) });
 				grid.ColumnDefinitions.Add(new Xamarin.Forms.ColumnDefinition { Width = new GridLength(70, GridUnitType.Auto) }); //count
 				grid.ColumnDefinitions.Add(new Xamarin.Forms.ColumnDefinition { Width = new GridLength(10) });
@@ -399,9 +399,9 @@ namespace RenneLor
 				while (i < coinsarr.Count())
 				{
 					grid.RowDefinitions.Add(new Xamarin.Forms.RowDefinition { Height = new GridLength(35, GridUnitType.Auto) });
-					coins[i] = new RenvevelEntry();
-					coins[i].CurrencyRenvevel = coinsarr[i];
-					grid.Children.Add(new Label { Text = coins[i].CurrencyRenvevel.ToString(), FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label)), HorizontalOptions = LayoutOptions.EndAndExpand, FontAttributes = FontAttributes.Bold }, 0, i);
+					coins[i] = new DenominationEntry();
+					coins[i].CurrencyDenomination = coinsarr[i];
+					grid.Children.Add(new Label { Text = coins[i].CurrencyDenomination.ToString(), FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label)), HorizontalOptions = LayoutOptions.EndAndExpand, FontAttributes = FontAttributes.Bold }, 0, i);
 					grid.Children.Add(new Label { Text = " x ", FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label)), HorizontalOptions = LayoutOptions.Center }, 1, i);
 					coins[i].Count.TextChanged += calculate;
 					grid.Children.Add(coins[i].Count, 2, i);
@@ -549,9 +549,9 @@ namespace RenneLor
 			}
 
 			Content = combinedlayout;
-			if (App.CurrentRenvevel != "" && App.IsOpened == false)
+			if (App.CurrentDenomination != "" && App.IsOpened == false)
 			{
-				this.opendeno = App.CurrentRenvevel;
+				this.opendeno = App.CurrentDenomination;
 			}
 			if (this.opendeno != "")
 			{
@@ -579,8 +579,8 @@ namespace RenneLor
 		protected override void OnDisappearing()
 		{
 			base.OnDisappearing();
-			App.CurrentRenvevel = GetSaveString();
-			var op = DATABASE.SaveTempDataString(App.CurrentRenvevel);
+			App.CurrentDenomination = GetSaveString();
+			var op = DATABASE.SaveTempDataString(App.CurrentDenomination);
 			ScreenLock.RequestRelease();
 		}
 
@@ -650,13 +650,13 @@ namespace RenneLor
 			{
 				if (int.TryParse(notes[i].Count.Text, out int q))
 				{
-					notes[i].Amt.Text = string.Format(appCulture, "{0}", notes[i].CurrencyRenvevel * q);
-					op = op + (notes[i].CurrencyRenvevel * q);
+					notes[i].Amt.Text = string.Format(appCulture, "{0}", notes[i].CurrencyDenomination * q);
+					op = op + (notes[i].CurrencyDenomination * q);
 				}
 				else
 				{
-					notes[i].Amt.Text = string.Format(appCulture, "{0}", notes[i].CurrencyRenvevel * 0);
-					op = op + (notes[i].CurrencyRenvevel * 0);
+					notes[i].Amt.Text = string.Format(appCulture, "{0}", notes[i].CurrencyDenomination * 0);
+					op = op + (notes[i].CurrencyDenomination * 0);
 				}
 
 				i++;
@@ -669,14 +669,14 @@ namespace RenneLor
 				{
 					if (int.TryParse(coins[i].Count.Text, out int q))
 					{
-						coins[i].Amt.Text = string.Format(appCulture, "{0}", coins[i].CurrencyRenvevel * q);
-						op = op + (coins[i].CurrencyRenvevel * q);
+						coins[i].Amt.Text = string.Format(appCulture, "{0}", coins[i].CurrencyDenomination * q);
+						op = op + (coins[i].CurrencyDenomination * q);
 
 					}
 					else
 					{
-						coins[i].Amt.Text = string.Format(appCulture, "{0}", coins[i].CurrencyRenvevel * 0);
-						op = op + (coins[i].CurrencyRenvevel * 0);
+						coins[i].Amt.Text = string.Format(appCulture, "{0}", coins[i].CurrencyDenomination * 0);
+						op = op + (coins[i].CurrencyDenomination * 0);
 
 					}
 					i++;
@@ -743,13 +743,13 @@ namespace RenneLor
 					notes[i].Count.Text = "";
 					if (int.TryParse(notes[i].Count.Text, out int q))
 					{
-						notes[i].Amt.Text = string.Format(appCulture, "{0}", notes[i].CurrencyRenvevel * q);
-						op = op + (notes[i].CurrencyRenvevel * q);
+						notes[i].Amt.Text = string.Format(appCulture, "{0}", notes[i].CurrencyDenomination * q);
+						op = op + (notes[i].CurrencyDenomination * q);
 					}
 					else
 					{
-						notes[i].Amt.Text = string.Format(appCulture, "{0}", notes[i].CurrencyRenvevel * 0);
-						op = op + (notes[i].CurrencyRenvevel * 0);
+						notes[i].Amt.Text = string.Format(appCulture, "{0}", notes[i].CurrencyDenomination * 0);
+						op = op + (notes[i].CurrencyDenomination * 0);
 					}
 
 					i++;
@@ -763,14 +763,14 @@ namespace RenneLor
 					coins[i].Count.Text = "";
 					if (int.TryParse(coins[i].Count.Text, out int q))
 					{
-						coins[i].Amt.Text = string.Format(appCulture, "{0}", coins[i].CurrencyRenvevel * q);
-						op = op + (coins[i].CurrencyRenvevel * q);
+						coins[i].Amt.Text = string.Format(appCulture, "{0}", coins[i].CurrencyDenomination * q);
+						op = op + (coins[i].CurrencyDenomination * q);
 
 					}
 					else
 					{
-						coins[i].Amt.Text = string.Format(appCulture, "{0}", coins[i].CurrencyRenvevel * 0);
-						op = op + (coins[i].CurrencyRenvevel * 0);
+						coins[i].Amt.Text = string.Format(appCulture, "{0}", coins[i].CurrencyDenomination * 0);
+						op = op + (coins[i].CurrencyDenomination * 0);
 
 					}
 					i++;
@@ -797,7 +797,7 @@ namespace RenneLor
 			}
 		}
 
-		private int GetRenvevel(out int[] n, out int[] c)
+		private int GetDenominations(out int[] n, out int[] c)
 		{
 
 			SQLite.SQLiteConnection conn = null;
@@ -899,7 +899,7 @@ namespace RenneLor
 				s = Properties.Resources.DenominationsChart + Environment.NewLine;
 				while (notes != null && count < notes.Count())
 				{
-					s = s + notes[count].CurrencyRenvevel.ToString() +
+					s = s + notes[count].CurrencyDenomination.ToString() +
 					" x " + notes[count].Count.Text +
 					" = " + notes[count].Amt.Text +
 					Environment.NewLine;
@@ -913,7 +913,7 @@ namespace RenneLor
 						s = s + Properties.Resources.Coins + Environment.NewLine;
 					while (count < coins.Count())
 					{
-						s = s + coins[count].CurrencyRenvevel.ToString() + " x " + coins[count].Count.Text + " = " + coins[count].Amt.Text + Environment.NewLine;
+						s = s + coins[count].CurrencyDenomination.ToString() + " x " + coins[count].Count.Text + " = " + coins[count].Amt.Text + Environment.NewLine;
 						count++;
 					}
 
@@ -975,7 +975,7 @@ namespace RenneLor
 
 		void hb()
 		{
-			Task t = Navigation.PushAsync(new RenvevelSettings(false));
+			Task t = Navigation.PushAsync(new DenominationSettings(false));
 		}
 		void hc()
 		{

@@ -102,7 +102,7 @@ namespace RenneLor
 						veggies.Add(new SavedListModel()
 						{
 							ID = item.ID,
-							RenvevelList = item.RenvevelList,
+							DenominationList = item.RenvevelList,
 							Title = item.Title,
 							SavedDateTime = "Saved On : " + item.LastModifiedOn.ToLocalTime().ToString("MM-dd-yyyy"),
 							Amount = item.Amount.ToString()
@@ -116,11 +116,11 @@ namespace RenneLor
 		private void SavedList_ItemTapped(object sender, ItemTappedEventArgs e)
 		{
 			var tapedItem = (SavedListModel)e.Item;
-			App.CurrentRenvevel = "";
+			App.CurrentDenomination = "";
 			App.IsOpened = true;
 			App.opennedTitle = tapedItem.Title;
 			App.opennedID = tapedItem.ID;
-			var page = new MainPage(tapedItem.RenvevelList);
+			var page = new MainPage(tapedItem.DenominationList);
 			Detail = new NavigationPage(page);
 			SavedList.SelectedItem = null;
 			IsPresented = false;

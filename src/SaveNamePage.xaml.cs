@@ -7,7 +7,7 @@ namespace RenneLor
     {
         IAdInterstitial adInterstitial;
 
-        public SaveNamePage(string renvevelString, long TotalAmount)
+        public SaveNamePage(string denominationString, long TotalAmount)
         {
             Title = "Save Sheet";
             NavigationPage.SetTitleIcon(this, "top.png");
@@ -32,7 +32,7 @@ namespace RenneLor
                 }
                 else
                 {
-                    if (DATABASE.SaveCalcRecord(renvevelString, name.Text, TotalAmount) != 1)
+                    if (DATABASE.SaveCalcRecord(denominationString, name.Text, TotalAmount) != 1)
                     {
                         await DisplayAlert("Problem Encountered", "Problem encountered during saving the sheet. please try again.", "OK");
                     }

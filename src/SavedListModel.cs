@@ -4,7 +4,7 @@ namespace RenneLor
 	{
 		public string ID { get; set; }
 		public string Title { get; set; }
-		public string RenvevelList { get; set; }
+		public string DenominationList { get; set; }
 		public string Amount { get; set; }
 		public string SavedDateTime { get; set; }
 	}

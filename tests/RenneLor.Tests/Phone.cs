@@ -33,7 +33,7 @@ namespace RenneLor.Tests
                 CrossConnectivity.Current.IsConnected = true;
             }
             // a new process of the app
-            App.CurrentRenvevel = App.opennedTitle = App.opennedID = "";
+            App.CurrentDenomination = App.opennedTitle = App.opennedID = "";
             App.IsOpened = App.IsTallyEnabled = App.AmazonADEnabled = App.GoogleADEnabled = false;
             App.SystemBalance = 0;
             var app = new App();

@@ -81,7 +81,7 @@ namespace RenneLor.Tests
             Assert.Equal("https://ads.example/rennelor-pro", Device.OpenedUris.Single().ToString());
             Phone.Until(() => ServerStub.Clicks.GetValueOrDefault("house-any-1") == clicks + 1, "the counted click");
 
-            foreach (var (item, page) in new[] { ("Settings", typeof(RenvevelSettings)), ("Save As", typeof(SaveNamePage)), ("About", typeof(AboutAppTab)) })
+            foreach (var (item, page) in new[] { ("Settings", typeof(DenominationSettings)), ("Save As", typeof(SaveNamePage)), ("About", typeof(AboutAppTab)) })
             {
                 Phone.Toolbar(calculator, item);
                 Assert.IsType(page, Phone.Shown(app));

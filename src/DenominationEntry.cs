@@ -6,12 +6,12 @@ using static System.Convert;
 
 namespace RenneLor
 {
-    internal sealed class RenvevelEntry
+    internal sealed class DenominationEntry
     {
-        public int CurrencyRenvevel;
+        public int CurrencyDenomination;
         public Entry Count;
         public Label Amt;
-        public RenvevelEntry()
+        public DenominationEntry()
         {
             Count = new Entry
             {

@@ -9,9 +9,9 @@ using static System.Convert;
 namespace RenneLor
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class RenvevelSettings : ContentPage
+    public partial class DenominationSettings : ContentPage
     {
-        public RenvevelSettings(bool IsFirstRun = false)
+        public DenominationSettings(bool IsFirstRun = false)
         {
             InitializeComponent();
             Title = "Select Denominations";
@@ -61,7 +61,7 @@ namespace RenneLor
             root.Children.Add(new Label { Text = "Cash Tally" });
             root.Children.Add(tally);
 
-            Button AddRenvevelFinish = new Button
+            Button AddDenominationFinish = new Button
             {
                 Text = "Done",
                 Image = (FileImageSource)"check.png",
@@ -71,8 +71,8 @@ namespace RenneLor
                 BorderColor = Color.Transparent
             };
             if (IsFirstRun == true)
-                AddRenvevelFinish.Text = "Get Started!";
-            AddRenvevelFinish.Clicked += (sender, e) =>
+                AddDenominationFinish.Text = "Get Started!";
+            AddDenominationFinish.Clicked += (sender, e) =>
             {
                 int[] notes = { }, coins = { };
                 if (notebox.Children.Count > 0)
@@ -87,7 +87,7 @@ namespace RenneLor
                     for (int i = 0; i < coinbox.Children.Count; i++)
                         int.TryParse(((Entry)((StackLayout)coinbox.Children[i]).Children[1]).Text, out coins[i]);
                 }
-                int response = DATABASE.SaveRenvevel(notes, coins);
+                int response = DATABASE.SaveDenominations(notes, coins);
                 DATABASE.SaveCountryname((string)country.SelectedItem);
                 DATABASE.UpdateCashTally(tally.IsToggled);
                 if (IsFirstRun == true)
@@ -96,9 +96,9 @@ namespace RenneLor
                 }
                 Navigation.RemovePage(this);
             };
-            root.Children.Add(AddRenvevelFinish);
+            root.Children.Add(AddDenominationFinish);
 
-            var savedRenvevel = DATABASE.GetRenvevel(out int[] savedNotes, out int[] savedCoins);
+            var savedDenominations = DATABASE.GetDenominations(out int[] savedNotes, out int[] savedCoins);
             country.SelectedItem = DATABASE.GetCountryName();
             if (savedNotes != null)
             {
