@@ -45,7 +45,7 @@ namespace RenneLor
 				Text = "Save",
 				Icon = new FileImageSource { File = "saveicon4.png" },
 				Order = ToolbarItemOrder.Primary,
-				Command = new Command(gx)
+				Command = new Command(ShareChart)
 			});
 
 			this.ToolbarItems.Add(new ToolbarItem
@@ -61,7 +61,7 @@ namespace RenneLor
 				Text = "Open",
 				Icon = new FileImageSource { File = "opensaveddenos.png" },
 				Order = ToolbarItemOrder.Primary,
-				Command = new Command(gz)
+				Command = new Command(OpenCommunique)
 			});
 
 			this.ToolbarItems.Add(new ToolbarItem
@@ -69,7 +69,7 @@ namespace RenneLor
 				Text = "Reset App",
 				Icon = new FileImageSource { File = "opensaveddenos.png" },
 				Order = ToolbarItemOrder.Primary,
-				Command = new Command(ha)
+				Command = new Command(ResetApp)
 			});
 
 			this.ToolbarItems.Add(new ToolbarItem
@@ -77,7 +77,7 @@ namespace RenneLor
 				Text = "Settings",
 				Icon = new FileImageSource { File = "opensaveddenos.png" },
 				Order = ToolbarItemOrder.Primary,
-				Command = new Command(hb)
+				Command = new Command(OpenSettings)
 			});
 
 			this.ToolbarItems.Add(new ToolbarItem
@@ -587,7 +587,7 @@ namespace RenneLor
 
 		private void calculate(object sender, TextChangedEventArgs args)
 		{
-			var countercounter = 0;
+			var counter = 0;
 			if (App.IsOpened == true)
 			{
 				delRecord.IsVisible = true;
@@ -595,18 +595,18 @@ namespace RenneLor
 				tallyresult.IsVisible = true;
 				var label1 = (Label)systemBalLayout.Children[0];
 				label1.Text = App.opennedTitle + " - Balance :";
-				while (systemBalLayout.Children.Count() > countercounter)
+				while (systemBalLayout.Children.Count() > counter)
 				{
 
-					if (countercounter == 0)
+					if (counter == 0)
 					{
-						systemBalLayout.Children[countercounter].IsVisible = true;
+						systemBalLayout.Children[counter].IsVisible = true;
 					}
 					else
 					{
-						systemBalLayout.Children[countercounter].IsVisible = true;
+						systemBalLayout.Children[counter].IsVisible = true;
 					}
-					countercounter++;
+					counter++;
 				}
 
 			}
@@ -622,11 +622,11 @@ namespace RenneLor
 					systemBalLayout.IsVisible = true;
 					var label1 = (Label)systemBalLayout.Children[0];
 					label1.Text = "System Balance";
-					while (systemBalLayout.Children.Count() > countercounter)
+					while (systemBalLayout.Children.Count() > counter)
 					{
 
-						systemBalLayout.Children[countercounter].IsVisible = true;
-						countercounter++;
+						systemBalLayout.Children[counter].IsVisible = true;
+						counter++;
 					}
 				}
 				else
@@ -888,7 +888,7 @@ namespace RenneLor
 			return null;
 		}
 
-		void gx()
+		void ShareChart()
 		{
 			var s = "";
 			try
@@ -945,15 +945,15 @@ namespace RenneLor
 			var result = CrossShare.Current.Share(shareitem);
 
 		}
-		void gy()
+		void SaveAs()
 		{
 			Task t = Navigation.PushAsync(new SaveNamePage(GetSaveString(), FinalAmount));
 		}
 
-		void gz()
+		void OpenCommunique()
 		{
-			var opus = new CommonTools();
-			if (opus.IsConnected())
+			var tools = new CommonTools();
+			if (tools.IsConnected())
 			{
 				Task t = Navigation.PushAsync(new Communique());
 			}
@@ -963,7 +963,7 @@ namespace RenneLor
 			}
 		}
 
-		async void ha()
+		async void ResetApp()
 		{
 			var result = await DisplayAlert(Properties.Resources.Reset, $"Do you wish to delete all Denominations and reset ?", Properties.Resources.Reset, Properties.Resources.OopsNo);
 			if (result)
@@ -973,11 +973,11 @@ namespace RenneLor
 			}
 		}
 
-		void hb()
+		void OpenSettings()
 		{
 			Task t = Navigation.PushAsync(new DenominationSettings(false));
 		}
-		void hc()
+		void OpenAbout()
 		{
 			Task t = Navigation.PushAsync(new About());
 		}

@@ -12,13 +12,13 @@ namespace RenneLor
 {
 	public class MasterDetailedCalc : MasterDetailPage
 	{
-		public ObservableCollection<SavedListModel> veggies { get; set; }
+		public ObservableCollection<SavedListModel> savedRecords { get; set; }
 		ListView SavedList;
 		public MasterDetailedCalc()
 		{
 			NavigationPage.SetHasNavigationBar(this, false);
 			Title = "";
-            veggies = new ObservableCollection<SavedListModel>();
+            savedRecords = new ObservableCollection<SavedListModel>();
 			MasterBehavior = MasterBehavior.Split;
 
 			#region MasterPage UI
@@ -85,7 +85,7 @@ namespace RenneLor
 		{
 			if (IsPresented)
 			{
-                veggies.Clear();
+                savedRecords.Clear();
 				var tempListData = DATABASE.GetCalcRecordList();
 				if (tempListData != null)
 				{
@@ -99,7 +99,7 @@ namespace RenneLor
 							}
 						}
 
-						veggies.Add(new SavedListModel()
+						savedRecords.Add(new SavedListModel()
 						{
 							ID = item.ID,
 							DenominationList = item.RenvevelList,
@@ -109,7 +109,7 @@ namespace RenneLor
 						});
 					}
 				}
-				SavedList.ItemsSource = veggies;
+				SavedList.ItemsSource = savedRecords;
 			}
 		}
 
