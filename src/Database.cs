@@ -130,7 +130,7 @@ namespace RenneLor
                 {
                     return new DateTime(2020, 1, 1, 0, 0, 0);
                 }
-                var i = conn.CreateTable<AppSettings>();
+                conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -139,7 +139,6 @@ namespace RenneLor
                     return new DateTime(2021, 1, 1, 0, 0, 0);
                 }
 
-                DateTime d = list[0].GoogleAdsFrom;
                 return list[0].GoogleAdsFrom.ToLocalTime();
 
 
@@ -167,7 +166,7 @@ namespace RenneLor
                 {
                     return false;
                 }
-                var i = conn.CreateTable<AppSettings>();
+                conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -241,7 +240,7 @@ namespace RenneLor
                 {
                     return "";
                 }
-                var i = conn.CreateTable<AppSettings>();
+                conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -278,7 +277,7 @@ namespace RenneLor
                 {
                     return false;
                 }
-                var i = conn.CreateTable<AppSettings>();
+                conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -315,7 +314,7 @@ namespace RenneLor
                 {
                     return false;
                 }
-                var i = conn.CreateTable<AppSettings>();
+                conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -352,7 +351,7 @@ namespace RenneLor
                 {
                     return false;
                 }
-                var i = conn.CreateTable<AppSettings>();
+                conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -428,7 +427,7 @@ namespace RenneLor
                 {
                     return "";
                 }
-                var i = conn.CreateTable<AppSettings>();
+                conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -700,14 +699,14 @@ namespace RenneLor
                 {
                     return AppResources.ERRORSTATE;
                 }
-                var i = conn.CreateTable<AppSettings>();
+                conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
                 if (list.Count() >= 1)
                 {
                     list[0].tempsave = data;
-                    int k = conn.Update(list[0], typeof(AppSettings));
+                    conn.Update(list[0], typeof(AppSettings));
                 }
 
             }
@@ -736,14 +735,14 @@ namespace RenneLor
                 {
                     return AppResources.ERRORSTATE;
                 }
-                var i = conn.CreateTable<AppSettings>();
+                conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
                 if (list.Count() >= 1)
                 {
                     list[0].CashTally = enabled;
-                    int k = conn.Update(list[0], typeof(AppSettings));
+                    conn.Update(list[0], typeof(AppSettings));
                 }
 
             }
@@ -994,7 +993,7 @@ namespace RenneLor
                 {
                     return true;
                 }
-                var i = conn.CreateTable<AppSettings>();
+                conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
@@ -1029,15 +1028,13 @@ namespace RenneLor
                 {
                     return null;
                 }
-                var i = conn.CreateTable<AppSettings>();
+                conn.CreateTable<AppSettings>();
 
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
-                int k = list.Count;
-                int ind = 0;
                 if (list.Count() == 0)
                 {
-                   int j= conn.Insert(new AppSettings()
+                   conn.Insert(new AppSettings()
                     {
                         ID = 1,
                         IsFirstRun = false,
@@ -1084,9 +1081,9 @@ namespace RenneLor
                     return AppResources.STORING_COUNTRY_FAILED;
                 }
 
-                var i = conn.CreateTable<AppSettings>();
+                conn.CreateTable<AppSettings>();
 
-                List<AppSettings> list2 = conn.Query<AppSettings>(AppResources.UPDCOUNTRYNAME_1 + CName.Replace("'", "''") + AppResources.UPDCOUNTRYNAME_2);
+                conn.Query<AppSettings>(AppResources.UPDCOUNTRYNAME_1 + CName.Replace("'", "''") + AppResources.UPDCOUNTRYNAME_2);
                
             }
             catch
@@ -1113,7 +1110,7 @@ namespace RenneLor
                 {
                     return null;
                 }
-                var i = conn.CreateTable<Denomination>();
+                conn.CreateTable<Denomination>();
 
                 List<Denomination> list;
                 list = conn.Query<Denomination>(AppResources.GETDENOMINATIONLIST);
@@ -1172,25 +1169,25 @@ namespace RenneLor
                 {
                     return AppResources.STORING_COUNTRY_FAILED;
                 }
-                var i = conn.CreateTable<AppSettings>();
+                conn.CreateTable<AppSettings>();
                 if (nots != null && coins != null)
                 {
-                    List<AppSettings> list2 = conn.Query<AppSettings>(AppResources.SAVEDENUPDSTATEMENT_1 + nots
+                    conn.Query<AppSettings>(AppResources.SAVEDENUPDSTATEMENT_1 + nots
                         + AppResources.SAVEDENUPDSTATEMENT_2 + coins + AppResources.SAVEDENUPDSTATEMENT_3);
                 }
                 else if(nots == null && coins == null)
                 {
-                    List<AppSettings> list2 = conn.Query<AppSettings>(AppResources.SAVEDENUPDSTATEMENT_4);
+                    conn.Query<AppSettings>(AppResources.SAVEDENUPDSTATEMENT_4);
                 }
                 else if (nots != null)
                 {
-                    List<AppSettings> list2 = conn.Query<AppSettings>(AppResources.SAVEDENUPDSTATEMENT_1 + nots + AppResources.SAVEDENUPDSTATEMENT_5);
+                    conn.Query<AppSettings>(AppResources.SAVEDENUPDSTATEMENT_1 + nots + AppResources.SAVEDENUPDSTATEMENT_5);
                 }
                 else if(coins != null)
                 {
-                    List<AppSettings> list2 = conn.Query<AppSettings>(AppResources.SAVEDENUPDSTATEMENT_6 + coins + AppResources.SAVEDENUPDSTATEMENT_3);
+                    conn.Query<AppSettings>(AppResources.SAVEDENUPDSTATEMENT_6 + coins + AppResources.SAVEDENUPDSTATEMENT_3);
                 }
-                int k = conn.DeleteAll<Denomination>();
+                conn.DeleteAll<Denomination>();
             }
             catch
             {
@@ -1247,7 +1244,7 @@ namespace RenneLor
                 {
                     return AppResources.STORING_COUNTRY_FAILED;
                 }
-                int i = conn.DeleteAll<Denomination>();
+                conn.DeleteAll<Denomination>();
 
             }
             catch
@@ -1274,7 +1271,7 @@ namespace RenneLor
                 {
                     return AppResources.STORING_COUNTRY_FAILED;
                 }
-                var i = conn.CreateTable<Denomination>();
+                conn.CreateTable<Denomination>();
                 int j = conn.Insert(new Denomination()
                 {
                     ID = GetUniqueID(),
@@ -1315,7 +1312,7 @@ namespace RenneLor
                     n = null; c = null;
                     return AppResources.ERRORSTATE;
                 }
-                var i = conn.CreateTable<AppSettings>();
+                conn.CreateTable<AppSettings>();
                 List<AppSettings> list;
                 list = conn.Query<AppSettings>(AppResources.GETAPPSETTINGS);
                 if (list.Count() == 0)
@@ -1386,7 +1383,7 @@ namespace RenneLor
                 {
                     return 0;
                 }
-                var i = conn.CreateTable<Denomination>();
+                conn.CreateTable<Denomination>();
 
                 List<Denomination> list;
                 list = conn.Query<Denomination>(AppResources.GETDENONUMRECORDCOUNT);

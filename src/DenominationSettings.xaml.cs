@@ -25,7 +25,7 @@ namespace RenneLor
             Button AddNoteBtn = new Button
             {
                 Text = "Add Note Denominations",
-                Image = (FileImageSource)"plus.png",
+                Image = "plus.png",
                 HorizontalOptions = LayoutOptions.StartAndExpand,
                 BackgroundColor = Color.Transparent,
                 BorderRadius = 0
@@ -43,7 +43,7 @@ namespace RenneLor
             Button AddCoinBtn = new Button
             {
                 Text = "Add Coin Denominations",
-                Image = (FileImageSource)"plus.png",
+                Image = "plus.png",
                 BackgroundColor = Color.Transparent,
                 HorizontalOptions = LayoutOptions.StartAndExpand,
                 BorderRadius = 0
@@ -64,7 +64,7 @@ namespace RenneLor
             Button AddDenominationFinish = new Button
             {
                 Text = "Done",
-                Image = (FileImageSource)"check.png",
+                Image = "check.png",
                 BackgroundColor = Color.Transparent,
                 HorizontalOptions = LayoutOptions.Center,
                 BorderRadius = 0,
@@ -87,18 +87,18 @@ namespace RenneLor
                     for (int i = 0; i < coinbox.Children.Count; i++)
                         int.TryParse(((Entry)((StackLayout)coinbox.Children[i]).Children[1]).Text, out coins[i]);
                 }
-                int response = DATABASE.SaveDenominations(notes, coins);
+                DATABASE.SaveDenominations(notes, coins);
                 DATABASE.SaveCountryname((string)country.SelectedItem);
                 DATABASE.UpdateCashTally(tally.IsToggled);
                 if (IsFirstRun == true)
                 {
-                    Task task = Navigation.PushAsync(new MasterDetailedCalc(), true);
+                    Navigation.PushAsync(new MasterDetailedCalc(), true);
                 }
                 Navigation.RemovePage(this);
             };
             root.Children.Add(AddDenominationFinish);
 
-            var savedDenominations = DATABASE.GetDenominations(out int[] savedNotes, out int[] savedCoins);
+            DATABASE.GetDenominations(out int[] savedNotes, out int[] savedCoins);
             country.SelectedItem = DATABASE.GetCountryName();
             if (savedNotes != null)
             {
@@ -164,7 +164,7 @@ namespace RenneLor
             Button up = new Button
             {
                 BackgroundColor = Color.Transparent,
-                Image = (FileImageSource)"uparrow.png",
+                Image = "uparrow.png",
                 WidthRequest = 50
             };
             up.Clicked += (sender, e) =>
@@ -180,7 +180,7 @@ namespace RenneLor
             Button down = new Button
             {
                 BackgroundColor = Color.Transparent,
-                Image = (FileImageSource)"downarrow.png",
+                Image = "downarrow.png",
                 WidthRequest = 50
             };
             down.Clicked += (sender, e) =>
@@ -195,7 +195,7 @@ namespace RenneLor
                 };
             Button remove = new Button
             {
-                Image = (FileImageSource)"remove.png",
+                Image = "remove.png",
                 WidthRequest = 50,
                 BackgroundColor = Color.Transparent
             };

@@ -53,7 +53,7 @@ namespace RenneLor
 				Text = "Save As",
 				Icon = new FileImageSource { File = "saveasmin.png" },
 				Order = ToolbarItemOrder.Primary,
-				Command = new Command(() => { Task t = Navigation.PushAsync(new SaveNamePage(GetSaveString(), FinalAmount)); })
+				Command = new Command(() => { Navigation.PushAsync(new SaveNamePage(GetSaveString(), FinalAmount)); })
 			});
 
 			this.ToolbarItems.Add(new ToolbarItem
@@ -104,7 +104,7 @@ namespace RenneLor
 					shareMessage.Text = shareMessage.Text + Properties.Resources.Text1 + Environment.NewLine;
 					shareMessage.Text = shareMessage.Text + Properties.Resources.ApplicationName + Environment.NewLine;
 					shareMessage.Url = Properties.Resources.PublicPlayStoreLink;
-					var result = CrossShare.Current.Share(shareMessage);
+					CrossShare.Current.Share(shareMessage);
 
 				})
 			});
@@ -127,7 +127,7 @@ namespace RenneLor
 				Order = ToolbarItemOrder.Primary,
 				Command = new Command(() =>
 				{
-					Task t = Navigation.PushAsync(new About());
+					Navigation.PushAsync(new About());
 				})
 			});
 
@@ -242,14 +242,14 @@ namespace RenneLor
 			if (String.IsNullOrEmpty(currentCountry))
 			{
 				currentCountry = "United States – English";
-				var result = DATABASE.SaveCountryname("United States – English");
+				DATABASE.SaveCountryname("United States – English");
 			}
 			var obj = new CountryDetails();
 			appCulture = new CultureInfo(obj.getCountryCulture(currentCountry));
 
 			int[] notesarr;
 			int[] coinsarr;
-			var op = DATABASE.GetDenominations(out notesarr, out coinsarr);
+			DATABASE.GetDenominations(out notesarr, out coinsarr);
 
 			var stacklayout = new StackLayout { VerticalOptions = LayoutOptions.StartAndExpand };
 			systemBalLayout = new StackLayout() { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.EndAndExpand };
@@ -368,7 +368,7 @@ namespace RenneLor
 			else
 			{
 				notes = null;
-				Task t = Navigation.PushAsync(new DenominationSettings(true));
+				Navigation.PushAsync(new DenominationSettings(true));
 			}
 
 			if (coinsarr != null)
@@ -580,7 +580,7 @@ namespace RenneLor
 		{
 			base.OnDisappearing();
 			App.CurrentDenomination = GetSaveString();
-			var op = DATABASE.SaveTempDataString(App.CurrentDenomination);
+			DATABASE.SaveTempDataString(App.CurrentDenomination);
 			ScreenLock.RequestRelease();
 		}
 
@@ -942,12 +942,12 @@ namespace RenneLor
 			var shareitem = new ShareMessage();
 			shareitem.Title = Properties.Resources.DenominationsChart;
 			shareitem.Text = s;
-			var result = CrossShare.Current.Share(shareitem);
+			CrossShare.Current.Share(shareitem);
 
 		}
 		void SaveAs()
 		{
-			Task t = Navigation.PushAsync(new SaveNamePage(GetSaveString(), FinalAmount));
+			Navigation.PushAsync(new SaveNamePage(GetSaveString(), FinalAmount));
 		}
 
 		void OpenCommunique()
@@ -955,11 +955,11 @@ namespace RenneLor
 			var tools = new CommonTools();
 			if (tools.IsConnected())
 			{
-				Task t = Navigation.PushAsync(new Communique());
+				Navigation.PushAsync(new Communique());
 			}
 			else
 			{
-				Task t = DisplayAlert(Properties.Resources.Alert, Properties.Resources.InternetConnectivityNotAvailable, Properties.Resources.OK);
+				DisplayAlert(Properties.Resources.Alert, Properties.Resources.InternetConnectivityNotAvailable, Properties.Resources.OK);
 			}
 		}
 
@@ -969,17 +969,17 @@ namespace RenneLor
 			if (result)
 			{
 
-				var op = DATABASE.DeleteAllDenomiations();
+				DATABASE.DeleteAllDenomiations();
 			}
 		}
 
 		void OpenSettings()
 		{
-			Task t = Navigation.PushAsync(new DenominationSettings(false));
+			Navigation.PushAsync(new DenominationSettings(false));
 		}
 		void OpenAbout()
 		{
-			Task t = Navigation.PushAsync(new About());
+			Navigation.PushAsync(new About());
 		}
 
 	}

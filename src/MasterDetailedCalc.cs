@@ -170,7 +170,7 @@ namespace RenneLor
 
 				var Container = new Frame
 				{
-					CornerRadius = (float)2.5,
+					CornerRadius = 2.5f,
 					OutlineColor = Color.Red,
 					Padding = new Thickness(2.5),
 					Margin = new Thickness(2.5),

@@ -88,8 +88,8 @@ namespace RenneLor
 
             Random r = new Random();
 
-            Task t1 = AdFrame.RotateXTo(r.Next(50, 100), 2000);
-            Task t2 = AdFrame.RotateYTo(r.Next(20, 40), 3000);
+            AdFrame.RotateXTo(r.Next(50, 100), 2000);
+            AdFrame.RotateYTo(r.Next(20, 40), 3000);
             AdFrame.GestureRecognizers.Add(tapGestureRecognizer);
 
         }
@@ -114,8 +114,8 @@ namespace RenneLor
 
                 Random r = new Random();
 
-                Task t1 = AdFrame.RotateXTo(r.Next(10, 25), 4000);
-                Task t2 = AdFrame.RotateYTo(r.Next(30, 45), 2000);
+                AdFrame.RotateXTo(r.Next(10, 25), 4000);
+                AdFrame.RotateYTo(r.Next(30, 45), 2000);
             }
             catch (Exception ex)
             {
@@ -179,7 +179,7 @@ namespace RenneLor
 
             Device.OpenUri(new Uri(linkURL));
 
-            Task ClickTask = Task.Factory.StartNew(async () =>
+            Task.Factory.StartNew(async () =>
             {
                 CommonTools common = new CommonTools();
 
@@ -193,13 +193,13 @@ namespace RenneLor
 
 
                 ClientCommunication getAds = new ClientCommunication(Messages.productValidationURL, Messages.strAds, "");
-                string result = await getAds.AdClickedAsync(Params);
+                await getAds.AdClickedAsync(Params);
             });
         }
 
         public void RetrieveAd()
         {
-            Task parentTask = Task.Factory.StartNew(async () =>
+            Task.Factory.StartNew(async () =>
             {
                 try
                 {

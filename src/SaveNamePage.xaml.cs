@@ -32,7 +32,7 @@ namespace RenneLor
                 }
                 else
                 {
-                    if (DATABASE.SaveCalcRecord(denominationString, name.Text, TotalAmount) != 1)
+                    if (DATABASE.SaveCalcRecord(denominationString, name.Text, TotalAmount) != AppResources.OK)
                     {
                         await DisplayAlert("Problem Encountered", "Problem encountered during saving the sheet. please try again.", "OK");
                     }
