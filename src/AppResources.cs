@@ -22,9 +22,9 @@ namespace RenneLor
         public const string SAVEDENUPDSTATEMENT_6 = "Update AppSettings set NotesRenvevel = '', CoinsRenvevel = '";
         public const string DELETERECORDSTR = "Delete from Denomination where ID = '";
         public const string DELETERECORDSTT = "'";
-        public const string NOTES_96_CALC_DEFUALT = "1,2,5,10,20,50,100,200,500,1000,2000";
-        public const string COINS_96_CALC_DEFUALT = "1,2,5,10";
-        public const string QUOTE = ",";
+        public const string NOTES_CALC_DEFAULT = "1,2,5,10,20,50,100,200,500,1000,2000";
+        public const string COINS_CALC_DEFAULT = "1,2,5,10";
+        public const string COMMA = ",";
         public const string DOT = ".";
         public const string EMPTYSTRING = "";
 

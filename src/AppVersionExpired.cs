@@ -21,7 +21,7 @@ namespace RenneLor
             };
 
 
-            Label NotFirstRun = new Label
+            Label expiredMessage = new Label
             {
                 Text = Messages.strAppVersionExpired,
                 HorizontalTextAlignment = TextAlignment.Center,
@@ -29,18 +29,18 @@ namespace RenneLor
                 TextColor = Color.Red
             };
 
-            Button btnFirstRun = new Button { Text = Messages.strOkButton };
+            Button okButton = new Button { Text = Messages.strOkButton };
 
 
-            btnFirstRun.Clicked += (s, e) =>
+            okButton.Clicked += (s, e) =>
             {
 
                 Navigation.RemovePage(this);
             };
             desc.Children.Add(alert);
             desc.Children.Add(new Label { HeightRequest = 20 });
-            desc.Children.Add(NotFirstRun);
-            desc.Children.Add(btnFirstRun);
+            desc.Children.Add(expiredMessage);
+            desc.Children.Add(okButton);
             if(DATABASE.IsAmazonAdsEnabled())
             {
                 MelsaTecAds melsaTecAds = new MelsaTecAds();

@@ -1038,8 +1038,8 @@ namespace RenneLor
                     {
                         ID = 1,
                         IsFirstRun = false,
-                        NotesRenvevel = AppResources.NOTES_96_CALC_DEFUALT,
-                        CoinsRenvevel = AppResources.COINS_96_CALC_DEFUALT,
+                        NotesRenvevel = AppResources.NOTES_CALC_DEFAULT,
+                        CoinsRenvevel = AppResources.COINS_CALC_DEFAULT,
                         ProductExpiryDate = new DateTime(2014, 12, 12, 0, 0, 0)
                     });
 
@@ -1147,7 +1147,7 @@ namespace RenneLor
                         nots = i.ToString();
                         continue;
                     }
-                    nots = nots + AppResources.QUOTE + i.ToString();
+                    nots = nots + AppResources.COMMA + i.ToString();
                 }
             }
             if (c != null)
@@ -1159,7 +1159,7 @@ namespace RenneLor
                         coins = i.ToString();
                         continue;
                     }
-                    coins = coins + AppResources.QUOTE + i.ToString();
+                    coins = coins + AppResources.COMMA + i.ToString();
                 }
             }
             try
@@ -1321,8 +1321,8 @@ namespace RenneLor
                     {
                         ID = 1,
                         IsFirstRun = false,
-                        NotesRenvevel = AppResources.NOTES_96_CALC_DEFUALT,
-                        CoinsRenvevel = AppResources.COINS_96_CALC_DEFUALT,
+                        NotesRenvevel = AppResources.NOTES_CALC_DEFAULT,
+                        CoinsRenvevel = AppResources.COINS_CALC_DEFAULT,
                         ProductExpiryDate = new DateTime(2014, 12, 12, 0, 0, 0)
                     });
                     if (j != 0)
