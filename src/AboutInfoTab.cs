@@ -18,13 +18,13 @@ namespace RenneLor
 			Label headerLable = new Label() {
 				Margin = 14,
 				HorizontalTextAlignment = TextAlignment.Center,
-				FontSize = 14 * 5
+				FontSize = 70
 			};
 
 			Label detailLable = new Label() {
-				Margin = 14 * 5 + 1,
+				Margin = 71,
 				HorizontalTextAlignment = TextAlignment.Center,
-				FontSize = 14 * 6
+				FontSize = 84
 			};
 			headerLable.Text = Resx.AppSettings.InfoAppVersion + tools.GetAppVersion();
 			headerLable.Text += Resx.AppSettings.InfoAppBuild + tools.GetAppBuild();

@@ -32,7 +32,7 @@ namespace RenneLor
 			{
 				Margin = 180,
 				HorizontalTextAlignment = TextAlignment.Center,
-				FontSize = 14 * 16
+				FontSize = 224
 			};
 			label.Text = Resx.AppSettings.SAB_Description;
 			label.Text += Resx.AppSettings.SAB_Info1;
@@ -60,7 +60,7 @@ namespace RenneLor
 				MelsaTecAds aad = new MelsaTecAds();
 				StackLayout bannerLayout = new StackLayout()
 				{
-					HeightRequest = 14 * 15,
+					HeightRequest = 210,
 					VerticalOptions = LayoutOptions.StartAndExpand,
 					HorizontalOptions = LayoutOptions.Fill,
 					BackgroundColor = Color.Transparent

@@ -94,9 +94,9 @@ namespace RenneLor
 
         }
 
-        public ref Frame GetControl()
+        public Frame GetControl()
         {
-            return ref AdFrame;
+            return AdFrame;
         }
         protected void UpdateContents()
         {
