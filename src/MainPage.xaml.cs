@@ -244,8 +244,7 @@ namespace RenneLor
 				currentCountry = "United States – English";
 				DATABASE.SaveCountryname("United States – English");
 			}
-			var obj = new CountryDetails();
-			appCulture = new CultureInfo(obj.getCountryCulture(currentCountry));
+			appCulture = new CultureInfo(new CountryDetails().getCountryCulture(currentCountry));
 
 			int[] notesarr;
 			int[] coinsarr;
@@ -521,9 +520,8 @@ namespace RenneLor
 			}
 			stacklayout.Children.Add(new Label { HeightRequest = 30 });
 
-			var containerstacker = new StackLayout();
-			containerstacker.Children.Add(scrollview);
-			var combinedlayout = containerstacker;
+			var combinedlayout = new StackLayout();
+			combinedlayout.Children.Add(scrollview);
 			if (DATABASE.IsGoogleAdsEnabled())
 			{
 				DateTime startfrom = DATABASE.GoogleAdsStartFrom();
@@ -570,8 +568,7 @@ namespace RenneLor
 				currentCountry = "United States – English";
 
 			}
-			var obj = new CountryDetails();
-			appCulture = new CultureInfo(obj.getCountryCulture(currentCountry));
+			appCulture = new CultureInfo(new CountryDetails().getCountryCulture(currentCountry));
 			display();
 			ScreenLock.RequestActive();
 		}
