@@ -53,7 +53,7 @@ namespace RenneLor
 				Text = "Save As",
 				Icon = new FileImageSource { File = "saveasmin.png" },
 				Order = ToolbarItemOrder.Primary,
-				Command = new Command(() => { Navigation.PushAsync(new SaveNamePage(GetSaveString(), FinalAmount)); })
+				Command = new Command(SaveAs)
 			});
 
 			this.ToolbarItems.Add(new ToolbarItem
@@ -125,10 +125,7 @@ namespace RenneLor
 				Text = "About",
 				Icon = new FileImageSource { File = "opensaveddenos.png" },
 				Order = ToolbarItemOrder.Primary,
-				Command = new Command(() =>
-				{
-					Navigation.PushAsync(new About());
-				})
+				Command = new Command(OpenAbout)
 			});
 
 		}
